@@ -156,7 +156,7 @@ namespace i_diary
 			// automatically.
 			if (inif.Read("id", "author") == "" || inif.Read("id", "author") == "0")
 			{
-				if (isInteger(inif.Read("id", "object")) || inif.Read("id", "object") == "" || inif.Read("id", "object") == "0")
+				if (!isInteger(inif.Read("id", "object")) || inif.Read("id", "object") == "" || inif.Read("id", "object") == "0")
 				{
 					MessageBox.Show("This is the first start of the application \nPlease select now your desired server and the user", "i-diary Information", MessageBoxButtons.OK, MessageBoxIcon.Information);
 				}
@@ -168,7 +168,7 @@ namespace i_diary
 			}
 			else 
 			{
-				if (isInteger(inif.Read("id", "object")) || inif.Read("id", "object") == "" || inif.Read("id", "object") == "0")
+				if (!isInteger(inif.Read("id", "object")) || inif.Read("id", "object") == "" || inif.Read("id", "object") == "0")
 				{
 					MessageBox.Show("This is the first start of the application '" + author + "' was selected as default user \nYour configuration was saved \nPlease select now your desired server", "i-diary Information", MessageBoxButtons.OK, MessageBoxIcon.Information);
 
@@ -652,7 +652,7 @@ namespace i_diary
 			{
 				proxySettings.proxyAddress = inif.Read("address", "proxy");
 				proxySettings.proxyPort = inif.Read("port", "proxy");
-				proxySettings.proxyUserName = inif.Read("useranme", "proxy");
+				proxySettings.proxyUserName = inif.Read("username", "proxy");
 				proxySettings.proxyPassword = inif.Read("password", "proxy");
 			}
 		}

@@ -1,0 +1,157 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Windows.Forms;
+using CmdbStub;
+using Idoit.API.Client;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace i_diary.Tests
+{
+	/// <summary>
+	/// Starts the CMDB stand-in on a free loopback port with the seed data, gives each test a
+	/// fresh working folder for config.ini and answers the modal boxes and dialogs the program
+	/// opens. The desktop's browser is replaced by a script that records what it was handed.
+	/// </summary>
+	public class Harness : IDisposable
+	{
+		public static readonly string Folder = Path.Combine(Path.GetTempPath(), "i-diary-tests-" + Guid.NewGuid().ToString("N"));
+		public static readonly string Opened = Path.Combine(Folder, "opened.txt");
+
+		public string Url;
+		public List<string> Messages = new List<string>();
+		public DialogResult Answer = DialogResult.Yes;
+		public Action<Form> OnDialog = dialog => dialog.Close();
+		private Cmdb cmdb;
+		private Timer timer = new Timer();
+		private HashSet<Form> answered = new HashSet<Form>();
+
+		static Harness()
+		{
+			Directory.CreateDirectory(Folder);
+			File.WriteAllText(Path.Combine(Folder, "xdg-open"), "#!/bin/sh\necho \"$1\" >> " + Opened + "\n");
+			System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(Folder, "xdg-open")).WaitForExit();
+			Environment.SetEnvironmentVariable("PATH", Folder + ":" + Environment.GetEnvironmentVariable("PATH"));
+		}
+
+		public Harness(Action<JObject> changeData = null)
+		{
+			JObject data = JObject.Parse(File.ReadAllText("seed.json"));
+			if (changeData != null)
+			{
+				changeData(data);
+			}
+			string work = Path.Combine(Folder, Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(work);
+			Directory.SetCurrentDirectory(work);
+			File.WriteAllText("data.json", data.ToString());
+
+			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+			free.Start();
+			int port = ((IPEndPoint)free.LocalEndpoint).Port;
+			free.Stop();
+			cmdb = new Cmdb("data.json");
+			cmdb.Start("127.0.0.1", port);
+			Url = "http://127.0.0.1:" + port;
+
+			timer.Interval = 50;
+			timer.Tick += answer;
+			timer.Start();
+		}
+
+		// config.ini that points at the stand-in, with the given extra lines
+		public void Config(params string[] lines)
+		{
+			File.WriteAllLines("config.ini", new[] { "[api]", "url=" + Url, "key=diarykey", "username=admin", "password=admin", "[objectTypeIDs]", "ids=5 59 " }.Concat(lines));
+		}
+
+		public string Ini(string key, string section)
+		{
+			return new INISettings.INIFile("config.ini").Read(key, section);
+		}
+
+		public main Start()
+		{
+			main form = new main();
+			form.Show();
+			Application.DoEvents();
+			return form;
+		}
+
+		private void answer(object sender, EventArgs e)
+		{
+			foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+			{
+				if (!form.Modal || !answered.Add(form))
+				{
+					continue;
+				}
+				if (form.GetType().Name == "MessageBoxForm")
+				{
+					Messages.Add((string)Field(form, "msgbox_text"));
+					form.DialogResult = (MessageBoxButtons)Field(form, "msgbox_buttons") == MessageBoxButtons.YesNo ? Answer : DialogResult.OK;
+				}
+				else
+				{
+					OnDialog(form);
+				}
+			}
+		}
+
+		public static object Field(object target, string name)
+		{
+			for (Type type = target.GetType(); ; type = type.BaseType)
+			{
+				FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+				if (field != null)
+				{
+					return field.GetValue(target);
+				}
+			}
+		}
+
+		public static T Control<T>(Form form, string name)
+		{
+			return (T)Field(form, name);
+		}
+
+		public static object Call(object target, string name, params object[] arguments)
+		{
+			return target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, arguments);
+		}
+
+		public static string[] Items(ComboBox box)
+		{
+			return box.Items.Cast<object>().Select(box.GetItemText).ToArray();
+		}
+
+		public static string[] Rows(DataGridView grid)
+		{
+			return grid.Rows.Cast<DataGridViewRow>().Select(row => row.Cells[0].Value + "|" + row.Cells[1].Value + "|" + row.Cells[2].Value).ToArray();
+		}
+
+		// the diary entries that the stand-in holds for an object, as "date|author|text"
+		public string[] Entries(int objectId)
+		{
+			Client client = new Client(Url + "/src/jsonrpc.php", "diarykey", "en", new ProxySettings());
+			return new Idoit.API.Client.CMDB.Category.Diary(client).Read(objectId)[0].Select(entry => entry.date.date + "|" + entry.author.title + "|" + entry.entry).ToArray();
+		}
+
+		public void Dispose()
+		{
+			timer.Dispose();
+			foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+			{
+				form.Dispose();
+			}
+			cmdb.Stop();
+		}
+	}
+}
