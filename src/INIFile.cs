@@ -36,14 +36,15 @@ namespace i_diary.INISettings
 			}
 			else
 			{
-				//the key comes first in its section, a missing section is added at the end
+				//the key is added at the end of its section, a missing section at the end of the file
 				int sectionIndex = lines.FindIndex(line => line.Trim() == "[" + section + "]");
 				if (sectionIndex < 0)
 				{
 					lines.Add("[" + section + "]");
 					sectionIndex = lines.Count - 1;
 				}
-				lines.Insert(sectionIndex + 1, key + "=" + value);
+				int end = lines.FindIndex(sectionIndex + 1, line => line.Trim().StartsWith("["));
+				lines.Insert(end < 0 ? lines.Count : end, key + "=" + value);
 			}
 
 			File.WriteAllLines(path, lines);

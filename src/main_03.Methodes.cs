@@ -856,7 +856,7 @@ namespace i_diary
 		{
 			txtEntry.Text = " ";
 			// Resets the picker to today, which always passes the year check.
-			dtpDate.Text = DateTime.Now.ToString();
+			dtpDate.Value = DateTime.Now;
 
 			btnUpdate.Visible = false;
 			btnCancel.Visible = false;

@@ -47,12 +47,8 @@ namespace Idoit.API.Client.CMDB.Objects
 
 namespace Idoit.API.Client.CMDB.Object.Response
 {
-	public class Result
+	public class Result : Objects.Response.Result
 	{
-		public int id;
-		public string title;
-		[JsonProperty("type_title")]
-		public string typeTitle;
 	}
 }
 

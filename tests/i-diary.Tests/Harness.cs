@@ -18,12 +18,11 @@ namespace i_diary.Tests
 	/// <summary>
 	/// Starts the CMDB stand-in on a free loopback port with the seed data, gives each test a
 	/// fresh working folder for config.ini and answers the modal boxes and dialogs the program
-	/// opens. The desktop's browser is replaced by a script that records what it was handed.
+	/// opens.
 	/// </summary>
 	public class Harness : IDisposable
 	{
 		public static readonly string Folder = Path.Combine(Path.GetTempPath(), "i-diary-tests-" + Guid.NewGuid().ToString("N"));
-		public static readonly string Opened = Path.Combine(Folder, "opened.txt");
 
 		public string Url;
 		public List<string> Messages = new List<string>();
@@ -33,17 +32,9 @@ namespace i_diary.Tests
 		private Timer timer = new Timer();
 		private HashSet<Form> answered = new HashSet<Form>();
 
-		static Harness()
-		{
-			Directory.CreateDirectory(Folder);
-			File.WriteAllText(Path.Combine(Folder, "xdg-open"), "#!/bin/sh\necho \"$1\" >> " + Opened + "\n");
-			System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(Folder, "xdg-open")).WaitForExit();
-			Environment.SetEnvironmentVariable("PATH", Folder + ":" + Environment.GetEnvironmentVariable("PATH"));
-		}
-
 		public Harness(Action<JObject> changeData = null)
 		{
-			JObject data = JObject.Parse(File.ReadAllText("seed.json"));
+			JObject data = JObject.Parse(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "seed.json")));
 			if (changeData != null)
 			{
 				changeData(data);
@@ -70,6 +61,29 @@ namespace i_diary.Tests
 		public void Config(params string[] lines)
 		{
 			File.WriteAllLines("config.ini", new[] { "[api]", "url=" + Url, "key=diarykey", "username=admin", "password=admin", "[objectTypeIDs]", "ids=5 59 " }.Concat(lines));
+		}
+
+		/// <summary>
+		/// Debian's Mono 6.8 hands no URL to xdg-open: Process.Start only tries to run the URL as a
+		/// program path below the working folder. The browser is replaced there by a script that
+		/// records the URL it was started as; Opened gives that URL.
+		/// </summary>
+		public void Browser(string url)
+		{
+			string path = url.Replace("//", "/");
+			Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path)));
+			File.WriteAllText(path, "#!/bin/sh\necho \"$0\" > " + Path.GetFullPath("opened.txt") + "\n");
+			System.Diagnostics.Process.Start("chmod", "+x '" + path + "'").WaitForExit();
+		}
+
+		public string Opened()
+		{
+			for (int i = 0; i < 100 && !File.Exists("opened.txt"); i++)
+			{
+				System.Threading.Thread.Sleep(50);
+			}
+			string opened = File.ReadAllText("opened.txt").Trim();
+			return opened.Substring(opened.IndexOf("/http:") + 1);
 		}
 
 		public string Ini(string key, string section)
