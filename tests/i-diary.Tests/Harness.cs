@@ -99,15 +99,15 @@ namespace i_diary.Tests
 			return form;
 		}
 
+		// a message box opened while a dialog loads is answered before the dialog
 		private void answer(object sender, EventArgs e)
 		{
-			foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+			List<Form> dialogs = Application.OpenForms.Cast<Form>().Where(form => form.Modal && !answered.Contains(form)).ToList();
+			List<Form> boxes = dialogs.Where(form => form.GetType().Name == "MessageBoxForm").ToList();
+			foreach (Form form in boxes.Count > 0 ? boxes : dialogs)
 			{
-				if (!form.Modal || !answered.Add(form))
-				{
-					continue;
-				}
-				if (form.GetType().Name == "MessageBoxForm")
+				answered.Add(form);
+				if (boxes.Count > 0)
 				{
 					Messages.Add((string)Field(form, "msgbox_text"));
 					form.DialogResult = (MessageBoxButtons)Field(form, "msgbox_buttons") == MessageBoxButtons.YesNo ? Answer : DialogResult.OK;
