@@ -31,6 +31,7 @@ namespace i_diary.Tests
 		private Cmdb cmdb;
 		private Timer timer = new Timer();
 		private HashSet<Form> answered = new HashSet<Form>();
+		private List<main> started = new List<main>();
 
 		public Harness(Action<JObject> changeData = null)
 		{
@@ -86,6 +87,16 @@ namespace i_diary.Tests
 			return opened.Substring(opened.IndexOf("/http:") + 1);
 		}
 
+		// fills the settings dialog with the stand-in's address and login and saves it
+		public void EnterLogin(Form dialog)
+		{
+			dialog.Controls["api_url"].Text = Url;
+			dialog.Controls["api_key"].Text = "diarykey";
+			dialog.Controls["api_username"].Text = "admin";
+			dialog.Controls["api_password"].Text = "admin";
+			((Button)dialog.Controls["btnSave"]).PerformClick();
+		}
+
 		public string Ini(string key, string section)
 		{
 			return new INISettings.INIFile("config.ini").Read(key, section);
@@ -94,6 +105,7 @@ namespace i_diary.Tests
 		public main Start()
 		{
 			main form = new main();
+			started.Add(form);
 			form.Show();
 			Application.DoEvents();
 			return form;
@@ -161,8 +173,10 @@ namespace i_diary.Tests
 		public void Dispose()
 		{
 			timer.Dispose();
-			foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+			// a tray icon left to the finalizer makes Mono fail when the test domain unloads
+			foreach (main form in started)
 			{
+				((NotifyIcon)Field(form, "notifyIcon")).Dispose();
 				form.Dispose();
 			}
 			cmdb.Stop();

@@ -27,14 +27,7 @@ namespace i_diary.Tests
 		[Fact]
 		public void FirstStartAsksForTheLoginScansTheDiaryTypesAndFindsTheAuthor()
 		{
-			harness.OnDialog = dialog =>
-			{
-				dialog.Controls["api_url"].Text = harness.Url;
-				dialog.Controls["api_key"].Text = "diarykey";
-				dialog.Controls["api_username"].Text = "admin";
-				dialog.Controls["api_password"].Text = "admin";
-				((Button)dialog.Controls["btnSave"]).PerformClick();
-			};
+			harness.OnDialog = harness.EnterLogin;
 			main form = harness.Start();
 
 			Assert.Equal("Welcome to i-diary, would you like to enter your login data?", harness.Messages[0]);

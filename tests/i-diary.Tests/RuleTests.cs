@@ -148,14 +148,7 @@ namespace i_diary.Tests
 					objects.First(o => (int)o["id"] == 20)["login"] = "anna";
 				}
 			});
-			harness.OnDialog = dialog =>
-			{
-				dialog.Controls["api_url"].Text = harness.Url;
-				dialog.Controls["api_key"].Text = "diarykey";
-				dialog.Controls["api_username"].Text = "admin";
-				dialog.Controls["api_password"].Text = "admin";
-				((Button)dialog.Controls["btnSave"]).PerformClick();
-			};
+			harness.OnDialog = harness.EnterLogin;
 			main form = harness.Start();
 
 			Assert.Equal(message, harness.Messages.Last());
