@@ -51,6 +51,12 @@ namespace DropDownControls
 					}
 				}
 				base.DataSource = grouped;
+				// Mono opens a list without a scroll bar ItemHeight × item count high, whatever the
+				// items measure: share the captions' height out among the items so that all rows show
+				if (grouped.Count > 0)
+				{
+					ItemHeight = ((grouped.Count + groups.Count) * Font.Height + grouped.Count - 1) / grouped.Count;
+				}
 			}
 		}
 

@@ -220,8 +220,8 @@ namespace i_diary.Tests
 			Assert.Equal(new[] { "srv-web01", "Server", "2025-03-01 10:00:00", "2026-11-20 08:30:00", "Production", "10.0.0.10", "Ops Team", "Berlin DC" }, shown);
 		}
 
-		// J12, up to the hand-over to the tray: under Mono, Show() on the hidden minimised window raises
-		// Resize while the state is still minimised, so restoring by double-click is not checked here.
+		// J12, up to the hand-over to the tray: restoring by double-click needs a system tray to show
+		// the icon in, which the test run under Xvfb has not, so it is checked by hand (see README).
 		[Fact]
 		public void MinimisingGoesToTheTrayAndItsMenuCloses()
 		{
