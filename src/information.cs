@@ -125,9 +125,9 @@ namespace i_diary
                         if (item.primary.title == "Yes")
                         {
                             lblPrimaryIPAddressValue.Text = item.primaryHostAddress.refTitle;
-                            // break leaves only the inner loop, so entries in any later array are
-                            // still checked.
-                            break;
+                            // return leaves both loops, so entries in a later array cannot reset
+                            // the address found.
+                            return;
                         }
                         else
                         {
@@ -157,7 +157,7 @@ namespace i_diary
                         if (item.primary.title == "Yes")
                         {
                             lblPrimaryContactValue.Text = item.contact.title;
-                            break;
+                            return;
                         }
                         else
                         {

@@ -275,6 +275,10 @@ namespace i_diary
 					checkServer = false;
 					MessageBox.Show("Please select an object!", "i-diary error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 				}
+				else if (len >= length)
+				{
+					MessageBox.Show("The entry cannot be longer than " + (length - 1) + " characters!", "i-diary error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				}
 			}
 			catch
 			{

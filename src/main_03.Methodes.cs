@@ -93,8 +93,8 @@ namespace i_diary
 
 									// Rewritten on every hit with the whole list so far, each id
 									// followed by a space: type ids 5 and 31 give "5 31 ".
-									// readObjectTypes splits this on spaces, so the two formats
-									// must stay in step.
+									// readObjectTypes splits this on spaces and skips the empty
+									// parts, so the two formats must stay in step.
 									inif.Write("ids", thisId, "objectTypeIDs");
 								}
 							}
@@ -278,11 +278,11 @@ namespace i_diary
 			temp = arrayListAuthors;
 
 			//add the contact assignment if they do not exist in the persons object
-			foreach (var item in contactAssignment)
+			foreach (dynamic item in contactAssignment)
 			{
-				// Anonymous objects compare by Value, Display and Group together, so an entry is
-				// skipped only when all three match.
-				if (!temp.Contains(item))
+				// Anonymous objects compare by Value, Display and Group together, so a contact is
+				// looked for once more with the group of the persons.
+				if (!temp.Contains(item) && !temp.Contains(new { Value = (int)item.Value, Display = (string)item.Display, Group = "Persons" }))
 				{
 					temp.Add(item);
 				}
@@ -332,7 +332,11 @@ namespace i_diary
 				{
 					foreach (ContactAssignment res in outerList)
 					{
-						arrayListAuthors.Add(new { Value = Convert.ToInt32(res.contact.id), Display = res.contact.title, Group = "Contact assignment" });
+						// a contact that is listed among the persons already is not added again
+						if (!arrayListAuthors.Contains(new { Value = Convert.ToInt32(res.contact.id), Display = res.contact.title, Group = "Persons" }))
+						{
+							arrayListAuthors.Add(new { Value = Convert.ToInt32(res.contact.id), Display = res.contact.title, Group = "Contact assignment" });
+						}
 					}
 				}
 			}
@@ -734,7 +738,7 @@ namespace i_diary
 
 				//read the object ids that has the diary category
 				List<string> ids = new List<string>();
-				string[] objectTypeIDs = inif.Read("ids", "objectTypeIDs").Split(' ');
+				string[] objectTypeIDs = inif.Read("ids", "objectTypeIDs").Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 
 				foreach (string res1 in objectTypeIDs)
 				{
@@ -941,6 +945,10 @@ namespace i_diary
 				{
 					checkServer = false;
 					MessageBox.Show("Please select an object!", "i-diary error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				}
+				else if (len >= length)
+				{
+					MessageBox.Show("The entry cannot be longer than " + (length - 1) + " characters!", "i-diary error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 				}
 			}
 			catch

@@ -69,13 +69,15 @@ namespace i_diary.Tests
 		public void LoadWithSavedSettingsFillsObjectsAuthorsAndEntries()
 		{
 			harness.Config("[object]", "id=10", "[author]", "id=21");
+			// the cached type ids as edited by hand, with two spaces between them
+			File.WriteAllText("config.ini", File.ReadAllText("config.ini").Replace("ids=5 59 ", "ids=5  59 "));
 			main form = harness.Start();
 
 			GroupedComboBox objects = Control<GroupedComboBox>(form, "gcmbObjectTypes");
 			GroupedComboBox authors = Control<GroupedComboBox>(form, "gcmbAuthor");
 			Assert.Equal(new[] { "srv-db01", "srv-web01", "vm-app01" }, Items(objects));
 			Assert.Equal("srv-web01", objects.Text);
-			Assert.Equal(new[] { "Anna Berger", "Tom Weber", "Tom Weber", "Ops Team" }, Items(authors));
+			Assert.Equal(new[] { "Anna Berger", "Tom Weber", "Ops Team" }, Items(authors));
 			Assert.Equal("Tom Weber", authors.Text);
 			Assert.Equal(seedRows, Rows(Control<DataGridView>(form, "dgvDiary")));
 			Assert.Empty(harness.Messages);

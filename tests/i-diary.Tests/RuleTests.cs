@@ -44,7 +44,7 @@ namespace i_diary.Tests
 			Control<RichTextBox>(form, "txtEntry").Text = wrong == "text" ? "" : "Fan replaced";
 			if (wrong == "author")
 			{
-				Control<GroupedComboBox>(form, "gcmbAuthor").SelectedIndex = 3;
+				Control<GroupedComboBox>(form, "gcmbAuthor").SelectedIndex = 2;
 			}
 			if (wrong == "date")
 			{
@@ -61,16 +61,18 @@ namespace i_diary.Tests
 			Assert.Equal(2, harness.Entries(10).Length);
 		}
 
-		[Fact]
-		public void UpdatingAnEmptyTextIsRefusedAndLeavesEditMode()
+		[Theory]
+		[InlineData(0, "The entry field cannot be empty!")]
+		[InlineData(65535, "The entry cannot be longer than 65534 characters!")]
+		public void UpdatingAWrongTextIsRefusedAndLeavesEditMode(int length, string message)
 		{
 			main form = start("[object]", "id=10", "[author]", "id=21");
 			JobTests.clickCell(Control<DataGridView>(form, "dgvDiary"), 0, 5);
-			Control<RichTextBox>(form, "txtEntry").Text = "";
+			Control<RichTextBox>(form, "txtEntry").Text = new string('a', length);
 
 			Control<Button>(form, "btnUpdate").PerformClick();
 
-			Assert.Equal(new[] { "The entry field cannot be empty!" }, harness.Messages);
+			Assert.Equal(new[] { message }, harness.Messages);
 			Assert.Contains("2026-09-18|Tom Weber|Kernel &lt;6.1&gt; installed", harness.Entries(10));
 			Assert.True(Control<Button>(form, "btnSave").Visible);
 		}
