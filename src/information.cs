@@ -70,7 +70,7 @@ namespace i_diary
                     }
 
                     // purpose empty or current value
-                    if ((object)item1.purpose == null)
+                    if (item1.purpose == null)
                     {
                         lblPurposeValue.Text = "n/a";
                     }

@@ -911,7 +911,7 @@ namespace i_diary
 					diary.f_popup_c_1581927723207 = authorId;
 					diary.category_id = categoryId;
 
-					diaryClient.Update(objectId, (Idoit.API.Client.CMDB.Category.Request.IRequest)diary);
+					diaryClient.Update(objectId, diary);
 
 					// The update is sent even when categoryId is 0. Only a nonzero id clears the
 					// text and reloads the grid.

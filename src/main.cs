@@ -240,7 +240,7 @@ namespace i_diary
 
 					// A result of 0 counts as not created: the text is kept and the grid is not
 					// reloaded.
-					int result = diaryClient.Create(objectId, (Idoit.API.Client.CMDB.Category.Request.IRequest)diary);
+					int result = diaryClient.Create(objectId, diary);
 
 					// On success the entry box is set to one space. txtEntry_TextChanged counts
 					// that as filled, so the box is not marked as missing.
