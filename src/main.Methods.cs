@@ -36,27 +36,12 @@ namespace i_diary
 				myClient = new Client(url, apiKey, "en", proxySettings);
 				myClient.Username = userName;
 				myClient.Password = password;
-				Idoit.API.Client.CMDB.Category.Diary diaryClient = new Idoit.API.Client.CMDB.Category.Diary(myClient);
-
-				List<Idoit.API.Client.CMDB.ObjectTypes.Response.Result[]> results1 = new List<Idoit.API.Client.CMDB.ObjectTypes.Response.Result[]>();
-
 				List<Customs> results = new List<Customs>();
-				Idoit.API.Client.CMDB.ObjectTypeCategories.Response.Result result = new Idoit.API.Client.CMDB.ObjectTypeCategories.Response.Result();
-
-				List<Idoit.API.Client.CMDB.Objects.Response.Result[]> results2 = new List<Idoit.API.Client.CMDB.Objects.Response.Result[]>();
-
-				Idoit.API.Client.CMDB.Objects.Objects objectsClient = new Idoit.API.Client.CMDB.Objects.Objects(myClient);
-
 				Idoit.API.Client.CMDB.ObjectTypes.ObjectTypes objectTypesClient
 					= new Idoit.API.Client.CMDB.ObjectTypes.ObjectTypes(myClient);
 
 				Idoit.API.Client.CMDB.ObjectTypeCategories.ObjectTypeCategories objectTypesCategoriesClient
 					= new Idoit.API.Client.CMDB.ObjectTypeCategories.ObjectTypeCategories(myClient);
-
-				Idoit.API.Client.CMDB.Objects.Request.Filter objectfilter = new Idoit.API.Client.CMDB.Objects.Request.Filter();
-
-				objectsClient.orderBy = "title";
-				objectsClient.sort = "ASC";
 
 				List<Idoit.API.Client.CMDB.ObjectTypes.Response.Result[]> objectsTypes = objectTypesClient.Read();
 				objectTypesAssignedToDiary = new List<Idoit.API.Client.CMDB.ObjectTypes.Response.Result>();
@@ -238,7 +223,6 @@ namespace i_diary
 			int bufferAuthorId = authorId;
 			// Sets the objectId field as a side effect, which getAllEntries reads afterwards.
 			objectId = objectID;
-			ArrayList temp = new ArrayList();
 			ArrayList contactAssignment = new ArrayList();
 			arrayListAuthors = new ArrayList();
 			gcmbAuthor.ValueMember = "Value";
@@ -251,7 +235,6 @@ namespace i_diary
 			if (objectId != 0)
 			{
 				Idoit.API.Client.CMDB.Category.ContactAssignment contactAssignmentclient = new Idoit.API.Client.CMDB.Category.ContactAssignment(myClient);
-				List<ContactAssignment[]> ContactAssignmentResults = new List<ContactAssignment[]>();
 
 				foreach (ContactAssignment[] outerList in contactAssignmentclient.Read(objectId))
 				{
@@ -274,22 +257,19 @@ namespace i_diary
 				}
 			}
 
-			// Same ArrayList instance, so additions below also land in arrayListAuthors.
-			temp = arrayListAuthors;
-
 			//add the contact assignment if they do not exist in the persons object
 			foreach (dynamic item in contactAssignment)
 			{
 				// Anonymous objects compare by Value, Display and Group together, so a contact is
 				// looked for once more with the group of the persons.
-				if (!temp.Contains(item) && !temp.Contains(new { Value = (int)item.Value, Display = (string)item.Display, Group = "Persons" }))
+				if (!arrayListAuthors.Contains(item) && !arrayListAuthors.Contains(new { Value = (int)item.Value, Display = (string)item.Display, Group = "Persons" }))
 				{
-					temp.Add(item);
+					arrayListAuthors.Add(item);
 				}
 			}
 
 			// set the data source for combo box
-			gcmbAuthor.DataSource = temp;
+			gcmbAuthor.DataSource = arrayListAuthors;
 			gcmbAuthor.SelectedValue = bufferAuthorId;
 		}
 
@@ -326,7 +306,6 @@ namespace i_diary
 			if (objectId != 0)
 			{
 				Idoit.API.Client.CMDB.Category.ContactAssignment contactAssignmentclient = new Idoit.API.Client.CMDB.Category.ContactAssignment(myClient);
-				List<ContactAssignment[]> ContactAssignmentResults = new List<ContactAssignment[]>();
 
 				foreach (ContactAssignment[] outerList in contactAssignmentclient.Read(objectId))
 				{
@@ -614,7 +593,6 @@ namespace i_diary
 			myClient.Username = userName;
 			myClient.Password = password;
 			Idoit.API.Client.CMDB.Category.PersonsLogin personsLoginClient = new Idoit.API.Client.CMDB.Category.PersonsLogin(myClient);
-			List<PersonsLogin[]> personsLoginResults = new List<PersonsLogin[]>();
 
 			foreach (PersonsLogin[] outerList in personsLoginClient.Read(personObjectID))
 			{
@@ -716,24 +694,11 @@ namespace i_diary
 				myClient = new Client(url, apiKey, "en", proxySettings);
 				myClient.Username = userName;
 				myClient.Password = password;
-				Idoit.API.Client.CMDB.Category.Diary diaryClient = new Idoit.API.Client.CMDB.Category.Diary(myClient);
-
-				List<Idoit.API.Client.CMDB.ObjectTypes.Response.Result[]> results = new List<Idoit.API.Client.CMDB.ObjectTypes.Response.Result[]>();
-				Idoit.API.Client.CMDB.Objects.Objects objectsClient = new Idoit.API.Client.CMDB.Objects.Objects(myClient);
 
 				Idoit.API.Client.CMDB.ObjectTypes.ObjectTypes objectTypesClient
 					= new Idoit.API.Client.CMDB.ObjectTypes.ObjectTypes(myClient);
 
-				Idoit.API.Client.CMDB.ObjectTypeCategories.ObjectTypeCategories objectTypesCategoriesClient
-					= new Idoit.API.Client.CMDB.ObjectTypeCategories.ObjectTypeCategories(myClient);
-
-				Idoit.API.Client.CMDB.Objects.Request.Filter objectfilter = new Idoit.API.Client.CMDB.Objects.Request.Filter();
-
-				//set sorting
-				objectsClient.orderBy = "title";
-				objectsClient.sort = "ASC";
-
-				results = objectTypesClient.Read();
+				List<Idoit.API.Client.CMDB.ObjectTypes.Response.Result[]> results = objectTypesClient.Read();
 				objectTypesAssignedToDiary = new List<Idoit.API.Client.CMDB.ObjectTypes.Response.Result>();
 
 				//read the object ids that has the diary category

@@ -537,9 +537,6 @@ namespace i_diary
 			myClient = new Client(url, apiKey, "en", proxySettings);
 			myClient.Username = userName;
 			myClient.Password = password;
-			Idoit.API.Client.Idoit.Idoit idoitClient = new Idoit.API.Client.Idoit.Idoit(myClient);
-
-			List<Idoit.API.Client.CMDB.Objects.Response.Result[]> results = new List<Idoit.API.Client.CMDB.Objects.Response.Result[]>();
 			Idoit.API.Client.CMDB.Objects.Objects objectsClient = new Idoit.API.Client.CMDB.Objects.Objects(myClient);
 			Idoit.API.Client.CMDB.Objects.Request.Filter objectfilter = new Idoit.API.Client.CMDB.Objects.Request.Filter();
 			//set the sorting
@@ -552,9 +549,7 @@ namespace i_diary
 				objectfilter.type = objectTypes;
 			}
 
-			results = objectsClient.Read(objectfilter);
-
-			return results;
+			return objectsClient.Read(objectfilter);
 		}
 
 		private void gcmbObjectTypes_KeyDown(object sender, KeyEventArgs e)
