@@ -49,34 +49,34 @@ namespace i_diary
         private void getGlobalInformation()
         {
             Idoit.API.Client.CMDB.Category.Global core = new Idoit.API.Client.CMDB.Category.Global(myClient);
-            var result1 = core.Read(objectId);
+            var result = core.Read(objectId);
             // When several entries come back, the last one wins for every label.
-            foreach (Idoit.API.Client.CMDB.Category.Response.Global[] array1 in result1)
+            foreach (Idoit.API.Client.CMDB.Category.Response.Global[] array in result)
             {
-                foreach (Idoit.API.Client.CMDB.Category.Response.Global item1 in array1)
+                foreach (Idoit.API.Client.CMDB.Category.Response.Global item in array)
                 {
-                    lblTitleValue.Text = item1.title;
-                    lblObjectTypeValue.Text = item1.type.title;
-                    lblCreatedValue.Text = item1.created;
+                    lblTitleValue.Text = item.title;
+                    lblObjectTypeValue.Text = item.type.title;
+                    lblCreatedValue.Text = item.created;
 
                     // last change empty or current value
-                    if (item1.changed == "")
+                    if (item.changed == "")
                     {
                         lblLastChangeValue.Text = "n/a";
                     }
                     else
                     {
-                        lblLastChangeValue.Text = item1.changed;
+                        lblLastChangeValue.Text = item.changed;
                     }
 
                     // purpose empty or current value
-                    if (item1.purpose == null)
+                    if (item.purpose == null)
                     {
                         lblPurposeValue.Text = "n/a";
                     }
                     else
                     {
-                        lblPurposeValue.Text = item1.purpose.title;
+                        lblPurposeValue.Text = item.purpose.title;
                     }
                 }
             }

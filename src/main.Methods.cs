@@ -58,10 +58,10 @@ namespace i_diary
 						if (results != null)
 						{
 							// iterate through all entries of object type res
-							foreach (Customs result_1 in results)
+							foreach (Customs custom in results)
 							{
 								//chose the object type that has the diary category
-								if (result_1.title == "Diary")
+								if (custom.title == "Diary")
 								{
 									diaryCat = true;
 									objectTypesAssignedToDiary.Add(res);
@@ -396,7 +396,7 @@ namespace i_diary
 		{
 			// When no author id is stored, the API user name from the config is matched against
 			// person logins.
-			string getUserName = inif.Read("username", "api");
+			string apiUserName = inif.Read("username", "api");
 
 			//check if the authorID is a number
 			if (isInteger(inif.Read("id", "author")) || inif.Read("id", "author") == "" || inif.Read("id", "author") == "0")
@@ -419,7 +419,7 @@ namespace i_diary
 						{
 							foreach (Idoit.API.Client.CMDB.Objects.Response.Result res in outerList)
 							{
-								if (findTheAuthorAutomatically(res.id, getUserName))
+								if (findTheAuthorAutomatically(res.id, apiUserName))
 								{
 									inif.Write("id", res.id.ToString(), "author");
 									authorId = res.id;
@@ -583,10 +583,10 @@ namespace i_diary
 		}
 
 		/// <summary>
-		/// True when any login entry of the person has a title exactly equal to getUserName,
+		/// True when any login entry of the person has a title exactly equal to apiUserName,
 		/// case-sensitive.
 		/// </summary>
-		public bool findTheAuthorAutomatically(int personObjectID, string getUserName)
+		public bool findTheAuthorAutomatically(int personObjectID, string apiUserName)
 		{
 			int count = 0;
 			myClient = new Client(url, apiKey, "en", proxySettings);
@@ -599,7 +599,7 @@ namespace i_diary
 				foreach (PersonsLogin res in outerList)
 				{
 					//get the author with the configuration username
-					if (getUserName == res.title)
+					if (apiUserName == res.title)
 					{
 						count++;
 						break;
@@ -705,21 +705,21 @@ namespace i_diary
 				List<string> ids = new List<string>();
 				string[] objectTypeIDs = inif.Read("ids", "objectTypeIDs").Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 
-				foreach (string res1 in objectTypeIDs)
+				foreach (string objectTypeID in objectTypeIDs)
 				{
-					ids.Add(res1);
+					ids.Add(objectTypeID);
 				}
 
 				foreach (Idoit.API.Client.CMDB.ObjectTypes.Response.Result[] outerList in results)
 				{
-					foreach (Idoit.API.Client.CMDB.ObjectTypes.Response.Result res2 in outerList)
+					foreach (Idoit.API.Client.CMDB.ObjectTypes.Response.Result res in outerList)
 					{
-						foreach (string res3 in ids)
+						foreach (string id in ids)
 						{
 							// A cached id whose type no longer exists matches nothing here.
-							if (res2.id == System.Convert.ToInt32(res3))
+							if (res.id == System.Convert.ToInt32(id))
 							{
-								objectTypesAssignedToDiary.Add(res2);
+								objectTypesAssignedToDiary.Add(res);
 							}
 						}
 					}

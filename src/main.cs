@@ -342,19 +342,19 @@ namespace i_diary
 			{
 				foreach (Idoit.API.Client.CMDB.Category.Response.Diary[] outerList in diaryClient.Read(objectId))
 				{
-					foreach (Idoit.API.Client.CMDB.Category.Response.Diary result1 in outerList)
+					foreach (Idoit.API.Client.CMDB.Category.Response.Diary diaryEntry in outerList)
 					{
 						// The link is the API address without its JSON-RPC path, so it points at
 						// index.php of the same installation. dgvDiary_CellClick cuts the entry id
 						// out of this text after "&catgID=53&cateID=", so both places must change
 						// together.
-						Link.Name = url.Replace("/src/jsonrpc.php", String.Empty) + "/index.php?objID=" + objectId + "&customID=" + id + "&catgID=53" + "&cateID=" + result1.id;
+						Link.Name = url.Replace("/src/jsonrpc.php", String.Empty) + "/index.php?objID=" + objectId + "&customID=" + id + "&catgID=53" + "&cateID=" + diaryEntry.id;
 
 						// Tags are stripped before HTML decoding. In the other order, encoded text
 						// such as &lt;b&gt; would turn into a tag and be removed. The column order
 						// (date, author, entry, link) is what dgvDiary_CellClick reads back by
 						// index.
-						string[] row = new string[] { result1.date.date, result1.author.title, WebUtility.HtmlDecode(Regex.Replace(result1.entry, "<[^>]*>", "")), Link.Name };
+						string[] row = new string[] { diaryEntry.date.date, diaryEntry.author.title, WebUtility.HtmlDecode(Regex.Replace(diaryEntry.entry, "<[^>]*>", "")), Link.Name };
 						dgvDiary.Rows.Add(row);
 					}
 				}
@@ -395,8 +395,8 @@ namespace i_diary
 			}
 
 			// iterate through all virtual server objects and add to combo box if the search is found
-			List<Idoit.API.Client.CMDB.Objects.Response.Result[]> results1 = readObjects("C__OBJTYPE__VIRTUAL_SERVER");
-			foreach (Idoit.API.Client.CMDB.Objects.Response.Result[] outerList in results1)
+			List<Idoit.API.Client.CMDB.Objects.Response.Result[]> virtualServerResults = readObjects("C__OBJTYPE__VIRTUAL_SERVER");
+			foreach (Idoit.API.Client.CMDB.Objects.Response.Result[] outerList in virtualServerResults)
 			{
 				foreach (Idoit.API.Client.CMDB.Objects.Response.Result res in outerList)
 				{
