@@ -10,7 +10,7 @@ using static i_diary.Tests.Harness;
 namespace i_diary.Tests
 {
 	/// <summary>
-	/// One test for each job of the program (J1 to J12), through its forms as a user drives them.
+	/// One test for each job of the program, through its forms as a user drives them.
 	/// </summary>
 	public class JobTests : IDisposable
 	{
@@ -23,7 +23,6 @@ namespace i_diary.Tests
 
 		private static string[] seedRows = { "2026-09-18|Tom Weber|Kernel <6.1> installed", "2026-03-04|Anna Berger|Replaced disk 2 & rebuilt the RAID" };
 
-		// J1
 		[Fact]
 		public void FirstStartAsksForTheLoginScansTheDiaryTypesAndFindsTheAuthor()
 		{
@@ -39,7 +38,6 @@ namespace i_diary.Tests
 			Assert.Equal(new[] { "srv-db01", "srv-web01", "vm-app01" }, Items(Control<GroupedComboBox>(form, "gcmbObjectTypes")));
 		}
 
-		// J2
 		[Fact]
 		public void SettingsAreSavedAndTheDiaryTypesScannedAgain()
 		{
@@ -64,7 +62,6 @@ namespace i_diary.Tests
 			Assert.Equal(seedRows, Rows(Control<DataGridView>(form, "dgvDiary")));
 		}
 
-		// J3
 		[Fact]
 		public void LoadWithSavedSettingsFillsObjectsAuthorsAndEntries()
 		{
@@ -83,7 +80,6 @@ namespace i_diary.Tests
 			Assert.Empty(harness.Messages);
 		}
 
-		// J4
 		[Fact]
 		public void ChoosingAnObjectSavesItAndReloadsAuthorsAndEntries()
 		{
@@ -97,7 +93,6 @@ namespace i_diary.Tests
 			Assert.Equal(new[] { "2026-10-02|Anna Berger|Memory raised to 16 GB" }, Rows(Control<DataGridView>(form, "dgvDiary")));
 		}
 
-		// J5
 		[Fact]
 		public void SearchingAnObjectIdSelectsIt()
 		{
@@ -114,7 +109,6 @@ namespace i_diary.Tests
 			Assert.Equal(new[] { "2026-10-02|Anna Berger|Memory raised to 16 GB" }, Rows(Control<DataGridView>(form, "dgvDiary")));
 		}
 
-		// J6
 		[Fact]
 		public void ChoosingAnAuthorSavesIt()
 		{
@@ -126,7 +120,6 @@ namespace i_diary.Tests
 			Assert.Equal("20", harness.Ini("id", "author"));
 		}
 
-		// J7
 		[Fact]
 		public void SavingAnEntryCreatesItOnTheServer()
 		{
@@ -143,7 +136,6 @@ namespace i_diary.Tests
 			Assert.Equal(" ", Control<RichTextBox>(form, "txtEntry").Text);
 		}
 
-		// J8
 		[Fact]
 		public void EditingAnEntryUpdatesItOnTheServer()
 		{
@@ -174,7 +166,6 @@ namespace i_diary.Tests
 			Assert.True(Control<Button>(form, "btnSave").Visible);
 		}
 
-		// J9
 		[Fact]
 		public void TheLinkIconOpensTheEntryInTheBrowser()
 		{
@@ -189,7 +180,6 @@ namespace i_diary.Tests
 			Assert.Equal(link, harness.Opened());
 		}
 
-		// J10
 		[Fact]
 		public void TheLogoOpensTheCmdbPage()
 		{
@@ -204,7 +194,6 @@ namespace i_diary.Tests
 			Assert.Empty(harness.Messages);
 		}
 
-		// J11
 		[Fact]
 		public void TheInformationWindowShowsTheSelectedObject()
 		{
@@ -222,7 +211,7 @@ namespace i_diary.Tests
 			Assert.Equal(new[] { "srv-web01", "Server", "2025-03-01 10:00:00", "2026-11-20 08:30:00", "Production", "10.0.0.10", "Ops Team", "Berlin DC" }, shown);
 		}
 
-		// J12, up to the hand-over to the tray: restoring by double-click needs a system tray to show
+		// Up to the hand-over to the tray: restoring by double-click needs a system tray to show
 		// the icon in, which the test run under Xvfb has not, so it is checked by hand (see README).
 		[Fact]
 		public void MinimisingGoesToTheTrayAndItsMenuCloses()

@@ -129,7 +129,7 @@ namespace i_diary.Tests
 
 		/// <summary>
 		/// The first start with or without an object titled like this machine and a person whose
-		/// login is the API user (the case with a login and no such object is job J1's test).
+		/// login is the API user (the case with a login and no such object is the first start's job test).
 		/// </summary>
 		[Theory]
 		[InlineData(true, true, "This is the first start of the application Anna Berger was selected as default user\nYour configuration was saved and the host was selected as a server")]
