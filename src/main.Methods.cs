@@ -630,7 +630,7 @@ namespace i_diary
 
 			// The proxy fields are replaced only when an address is set. With no address, values
 			// loaded earlier in this session stay in proxySettings.
-			if (inif.Read("address", "proxy") != "" && inif.Read("address", "proxy") != "")
+			if (inif.Read("address", "proxy") != "")
 			{
 				proxySettings.proxyAddress = inif.Read("address", "proxy");
 				proxySettings.proxyPort = inif.Read("port", "proxy");
@@ -702,19 +702,13 @@ namespace i_diary
 				objectTypesAssignedToDiary = new List<Idoit.API.Client.CMDB.ObjectTypes.Response.Result>();
 
 				//read the object ids that has the diary category
-				List<string> ids = new List<string>();
 				string[] objectTypeIDs = inif.Read("ids", "objectTypeIDs").Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-
-				foreach (string objectTypeID in objectTypeIDs)
-				{
-					ids.Add(objectTypeID);
-				}
 
 				foreach (Idoit.API.Client.CMDB.ObjectTypes.Response.Result[] outerList in results)
 				{
 					foreach (Idoit.API.Client.CMDB.ObjectTypes.Response.Result res in outerList)
 					{
-						foreach (string id in ids)
+						foreach (string id in objectTypeIDs)
 						{
 							// A cached id whose type no longer exists matches nothing here.
 							if (res.id == System.Convert.ToInt32(id))

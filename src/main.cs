@@ -579,7 +579,7 @@ namespace i_diary
 					try
 					{
 						//get object type id
-						result = objectClient.Read(Convert.ToInt32(text));
+						result = objectClient.Read(number);
 
 						// Text that parses to the same number but reads differently does nothing:
 						// "007" reads object 7, yet "7" != "007".
